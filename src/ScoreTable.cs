@@ -1,0 +1,12 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Serializable dictionary from a string key to a gameState; it adds no behaviour of its own.
+/// </summary>
+[System.Serializable]
+class ScoreTable : Dictionary<string,gameState>
+{
+	public ScoreTable () {}
+	
+}
