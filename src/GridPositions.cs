@@ -30,9 +30,9 @@ public static class GridPositions
     /// Returns the first cell in row order within halfStep of the point, skipping cells marked -1
     /// or 5. Returns (-1,-1) when none matches.
     /// </summary>
-    public static GridPoint GetGridPosition(Vector2 worldCoords)
+    public static Point GetGridPosition(Vector2 worldCoords)
     {
-        GridPoint gp = new GridPoint();
+        Point gp = new Point();
 	gp.x = -1;
 	gp.y = -1;
 

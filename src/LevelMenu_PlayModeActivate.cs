@@ -70,7 +70,7 @@ public class LevelMenu_PlayModeActivate : MonoBehaviour
 				// Locking everything first clears unlocks left from the other mode before the
 				// saved progress is applied.
 				LockLevels();
-				// PlayerPrefs returns 0 when the key was never saved, leaving every level locked.
+				// GUIManagerClass saves level 1 on the first start, so a new player can open the first level.
 				ProcessLevels(PlayerPrefs.GetInt("Classic_Level"));	
 				
 				Board.Instance.isBlitzGame 	= false;
