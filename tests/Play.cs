@@ -10,6 +10,8 @@ public abstract class Play
 	protected Play()
 	{
 		PlayerPrefs.DeleteAll();
+		Board.CleanSlate = Board.TimeOut = false;
+		Board.blockedCombos.Clear();
 		Random.seed = 7;
 		Scene.Build();
 	}
