@@ -342,8 +342,6 @@ public partial class Board : MonoBehaviour
 		}
 		if ((isClassicGame || isQuestGame) && steps == 0 && !CleanSlate)
 			TimeOut = true;
-		if (isPokerGame && hand.Count == 5)
-			EndHand();
 		ShowSteps();
 	}
 

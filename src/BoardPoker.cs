@@ -38,10 +38,15 @@ public partial class Board
 		}
 	}
 
+	/// <summary>
+	/// The fifth card ends the hand; later runs deal nothing until GameManager resets the deck.
+	/// </summary>
 	internal void DealCard(int type)
 	{
 		CardsForPoker[hand.Count].spriteName = typeNames[type];
 		hand.Add(type);
+		if (hand.Count == 5)
+			EndHand();
 	}
 
 	/// <summary>
@@ -51,6 +56,7 @@ public partial class Board
 	{
 		int type = ComboType(hand.ToArray());
 		comboSteps--;
+		ShowSteps();
 		isUnblocking = false;
 		bool isBlocked = blockedCombos.Contains(type);
 		isBlocking = type != 0 && !isBlocked && type == lastCombo;
