@@ -134,11 +134,11 @@ public class BoardTests : Play
 	[InlineData(24)]
 	public void EveryQuestKindIsClearedThroughPlay(int level)
 	{
-		PlayerPrefs.SetInt("Quest_Level", 40);
+		PlayerPrefs.SetInt("Quest_Level", level);
 		Start("Btn_Quest", level);
 		PlayToEnd();
 		Assert.True(Board.CleanSlate);
-		Assert.Equal(40, PlayerPrefs.GetInt("Quest_Level"));
+		Assert.Equal(level + 1, PlayerPrefs.GetInt("Quest_Level"));
 	}
 
 	[Fact]

@@ -58,6 +58,10 @@ public class PokerTests : Play
 		Hand(3, 3, 5, 6, 7);
 		Assert.True(Board.TimeOut);
 		Assert.Contains("EndPanel", Show());
+		Do("click EndPanel/Restart");
+		Assert.Empty(Board.blockedCombos);
+		Assert.True(GameObject.Find("Skull") != null && GameObject.Find("BlockBar") == null);
+		Assert.Contains("StepsLabel: 10", Show());
 	}
 
 	[Fact]
