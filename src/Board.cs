@@ -84,6 +84,7 @@ public partial class Board : MonoBehaviour
 
 		if (isClassicGame)
 			SetClassicLevel();
+		qc = null;
 		if (isQuestGame)
 		{
 			qc = new QuestClass();

@@ -280,9 +280,9 @@ public class QuestClass {
 		if (isBalance) {
 			// The second type's progress shows in slot 6 and the first's in slot 7.
 			if(collectPieces.IndexOfKey(type) == 1){
-				GUIMANAGER.QuestGUI [6].GetComponent<UILabel> ().text = (collect1 - collectPieces [type]).ToString();
+				GUIMANAGER.QuestGUI [6].GetComponent<UILabel> ().text = (collect2 - collectPieces [type]).ToString();
 			}else{
-				GUIMANAGER.QuestGUI [7].GetComponent<UILabel> ().text = (collect2 - collectPieces [type]).ToString();
+				GUIMANAGER.QuestGUI [7].GetComponent<UILabel> ().text = (collect1 - collectPieces [type]).ToString();
 
 			}
 		}

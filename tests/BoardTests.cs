@@ -128,7 +128,6 @@ public class BoardTests : Play
 	[Theory]
 	[InlineData(2)]
 	[InlineData(5)]
-	[InlineData(8)]
 	[InlineData(10)]
 	[InlineData(12)]
 	[InlineData(24)]
@@ -139,6 +138,17 @@ public class BoardTests : Play
 		PlayToEnd();
 		Assert.True(Board.CleanSlate);
 		Assert.Equal(level + 1, PlayerPrefs.GetInt("Quest_Level"));
+	}
+
+	[Fact]
+	public void BalanceLabelsCountWhatEachTypeHasCollected()
+	{
+		PlayerPrefs.SetInt("Quest_Level", 8);
+		Start("Btn_Quest", 8);
+		Assert.Contains("BalanceCount2: 0\nBalanceCount1: 0", Show());
+		PlayToEnd();
+		Assert.True(Board.CleanSlate);
+		Assert.Contains("BalanceCount2: 12\nBalanceCount1: 10", Show());
 	}
 
 	[Fact]
