@@ -116,10 +116,10 @@ public static class Scene
 		board.tilePrefab.AddComponent<UISprite>();
 
 		// Sliding panels: the achievement tab, the end, pause and confirm panels.
-		GameObject tab = Slider("AchievementTab");
+		GameObject tab = SlidingPanel("AchievementTab");
 		tab.AddComponent<UISprite>();
 		game.Ach_Tab = Label("Ach_Tab", tab.transform);
-		GameObject end = Slider("EndPanel");
+		GameObject end = SlidingPanel("EndPanel");
 		Button("Continue", end.transform, manager, "NextLevel");
 		Button("Restart", end.transform, manager, "Restart");
 		Closes(Button("MainMenu", end.transform, manager, "ReturnToMenu"), end);
@@ -129,10 +129,10 @@ public static class Scene
 		Hidden("~FinalCat", end.transform);
 		game.Score_Label = Label("Score_Label", end.transform);
 		game.Score_Label_Time = Label("Score_Label_Time", end.transform);
-		GameObject pause = Slider("PausePanel");
+		GameObject pause = SlidingPanel("PausePanel");
 		Button("Resume", pause.transform, manager, "Pause");
 		Button("Restart", pause.transform, manager, "Restart");
-		GameObject confirm = Slider("ConfirmPanel");
+		GameObject confirm = SlidingPanel("ConfirmPanel");
 		Closes(Button("Yes", confirm.transform, manager, "ReturnToMenu"), confirm);
 		Button("No", confirm.transform, manager, "Pause");
 
@@ -189,7 +189,7 @@ public static class Scene
 	}
 
 	/// <summary>A panel that slides in from off screen when its tween plays forward.</summary>
-	static GameObject Slider(string name)
+	static GameObject SlidingPanel(string name)
 	{
 		GameObject go = Make(name, Root);
 		TweenPosition tween = go.AddComponent<TweenPosition>();
