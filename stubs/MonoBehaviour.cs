@@ -70,8 +70,8 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.Advance();
-			List<MonoBehaviour> live = Live();
-			foreach (MonoBehaviour b in live.Where(b => !b.awoken))
+			// Each phase reads the live behaviours again: the one before may have turned objects on or off.
+			foreach (MonoBehaviour b in Live().Where(b => !b.awoken))
 			{
 				b.awoken = true;
 				Call(b, "Awake");
