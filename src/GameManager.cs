@@ -120,7 +120,7 @@ public class GameManager : MonoBehaviour
 
         if (Board.Instance.isClassicGame && isRestart)
         {
-            Pause();
+            StartCoroutine(Pause());
         }
 
         if (Board.Instance.isQuestGame)
@@ -128,7 +128,7 @@ public class GameManager : MonoBehaviour
 		    Board.Instance.qc.ClearListPieces();
             if(isRestart)
             {
-		        Pause ();
+		        StartCoroutine(Pause ());
             }
 	    }
 
@@ -578,7 +578,7 @@ public class GameManager : MonoBehaviour
     {
 	joker.GetComponent<tk2dSpriteAnimator>().Play();
 	joker.GetComponent<MeshRenderer>().enabled = true;
-	joker.GetComponent<tk2dSprite>().color = new Color(255f,255f,255f,255f);
+	joker.GetComponent<tk2dSprite>().color = new Color(1f,1f,1f,1f);
 	joker.GetComponent<TweenScale>().Play(true);
 	label.transform.localPosition = new Vector3(364,-450,-3);
 	label.GetComponent<UILabel>().text = "It was your last attempt \n to make forbidden combo";

@@ -16,13 +16,14 @@ public class GameTutorial : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Undoes ShowTutorial: toggles the fade back, resumes play and hides the overlay.
+	/// Undoes ShowTutorial: toggles the fade back, resumes play and hides and destroys the overlay.
 	/// </summary>
 	public void Back()
 	{
 		fade.Toggle();
 		Board.GamePaused = false;
 		NGUITools.SetActive(screen, false);
+		Destroy(screen);
 		if (Board.Instance.isPokerGame)
 			Board.Instance.GUIMANAGER.EnableCombosInfo(true);
 	}

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 /// <summary>
 /// Serializable dictionary from a string key to a gameState; it adds no behaviour of its own.
@@ -8,5 +9,7 @@ using System.Collections.Generic;
 class ScoreTable : Dictionary<string,gameState>
 {
 	public ScoreTable () {}
+
+	protected ScoreTable (SerializationInfo info, StreamingContext context) : base(info, context) {}
 	
 }
