@@ -32,7 +32,7 @@ public partial class Board : MonoBehaviour
 	public float levelTime = 1f;
 	public float pointsToComplete;
 	public int triesforBlockedCombos = 1;
-	public int LastCombo12;
+	public int HighestBlockedCombo;
 	public bool isBlocking, isUnblocking;
 
 	public CheckBonusDelegate CheckBonusMethod;

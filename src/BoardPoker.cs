@@ -64,7 +64,7 @@ public partial class Board
 		{
 			blockedCombos.Add(type);
 			blockedCombos.Sort();
-			LastCombo12 = blockedCombos[blockedCombos.Count - 1];
+			HighestBlockedCombo = blockedCombos[blockedCombos.Count - 1];
 		}
 		lastCombo = type;
 		GUIMANAGER.ProcessFadeScreenInPoker(true);

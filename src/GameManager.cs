@@ -496,8 +496,8 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Removes the last blockedCombos entry, so the list must not be empty. On the last unblock,
-    /// tries reset to 1 and the skull returns. Otherwise LastCombo12 and the advice switch to the
-    /// highest remaining combo type.
+    /// tries reset to 1 and the skull returns. Otherwise HighestBlockedCombo and the advice switch
+    /// to the highest remaining combo type.
     /// </summary>
     void UnBlockCombination(int combotype, bool isLast)
     {
@@ -514,7 +514,7 @@ public class GameManager : MonoBehaviour
 	}
 	else
 	{
-		Board.Instance.LastCombo12 = Board.blockedCombos.Max();
+		Board.Instance.HighestBlockedCombo = Board.blockedCombos.Max();
 		GUIMANAGER.EnableAdviceText(true,Board.blockedCombos.Max());
 	}
     }
@@ -787,11 +787,11 @@ public class GameManager : MonoBehaviour
 	{
 		if(Board.blockedCombos.Count == 1)
 		{
-			UnBlockCombination(Board.Instance.LastCombo12,true);
+			UnBlockCombination(Board.Instance.HighestBlockedCombo,true);
 		}
 		else
 		{
-			UnBlockCombination(Board.Instance.LastCombo12,false);
+			UnBlockCombination(Board.Instance.HighestBlockedCombo,false);
 		}
 	}
 
