@@ -489,8 +489,8 @@ public class GameManager : MonoBehaviour
     {
 	Debug.LogWarning("BLOCK");
 	GUIMANAGER.EnableBlockBar(true);
-	GUIMANAGER.EnableBlockCombo((int)combotype,true);
-	GUIMANAGER.EnableAdviceText(true,(int)combotype);
+	GUIMANAGER.EnableBlockCombo(combotype,true);
+	GUIMANAGER.EnableAdviceText(true,combotype);
 	GUIMANAGER.ShowSkull(false);
     }
 
@@ -502,12 +502,12 @@ public class GameManager : MonoBehaviour
     void UnBlockCombination(int combotype, bool isLast)
     {
 	Debug.LogWarning("BLOCK");
-	GUIMANAGER.DisableBlockCombo((int)combotype);
+	GUIMANAGER.DisableBlockCombo(combotype);
 	Board.blockedCombos.RemoveAt(Board.blockedCombos.Count-1);
 	GUIMANAGER.GetBlockBar().sliderValue = 0f;
 	if(isLast)
 	{
-		GUIMANAGER.EnableAdviceText(false,(int)combotype);
+		GUIMANAGER.EnableAdviceText(false,combotype);
 		Board.Instance.triesforBlockedCombos = 1;
 		GUIMANAGER.EnableBlockBar(false);
 		GUIMANAGER.ShowSkull(true);
@@ -557,7 +557,7 @@ public class GameManager : MonoBehaviour
     private void Showlabel(int type, bool isBlocked)
     {
 		//комбинация
-    GUIMANAGER.GetComboLabel().GetComponent<UILabel>().text = CombosHashNamesClass.CombosHashNames[(int)type].ToString();
+    GUIMANAGER.GetComboLabel().GetComponent<UILabel>().text = CombosHashNamesClass.CombosHashNames[type];
     GUIMANAGER.GetComboLabel().GetComponent<TweenColor>().Toggle();
 	Debug.LogWarning("COLOR");
 	//Очки
@@ -676,7 +676,7 @@ public class GameManager : MonoBehaviour
 	    float targetValue = 0.0f;
 	    if(Board.blockedCombos.Count!=0)
 	    {
-		    targetValue = Board.Instance.GetUnblockValueByCombo((int)combotype);
+		    targetValue = Board.Instance.GetUnblockValueByCombo(combotype);
 		    while(j < targetValue)
 		    {
 			    sl.sliderValue += 0.05f;
@@ -701,7 +701,7 @@ public class GameManager : MonoBehaviour
 	yield return new WaitForSeconds( 0.5f);
 	float strength = 20f;
 	// Sampled once, so every spring step uses the same step size.
-	float deltaTime = Time.smoothDeltaTime;;
+	float deltaTime = Time.smoothDeltaTime;
 
 	Board.GamePaused = true;
 	Board.PlayerCanMove = false;
