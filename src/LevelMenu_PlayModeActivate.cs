@@ -15,18 +15,13 @@ public class LevelMenu_PlayModeActivate : MonoBehaviour
 	{
 		for (int i=0; i<20; i++)
 		{
-			GameObject child_1_20 	= Lvls_1_20.transform.GetChild(i).transform.FindChild("Z").gameObject;
-			UISprite a_1_20 		= child_1_20.GetComponent<UISprite>();
-			a_1_20.enabled 			= true;
+			Lvls_1_20.transform.GetChild(i).transform.FindChild("Z").GetComponent<UISprite>().enabled = true;
 			Lvls_1_20.transform.GetChild(i).GetComponent<UIButton>().isEnabled = false;
 		}		
 		
 		for (int i=0; i<20; i++)
 		{
-			GameObject child_21_40 = Lvls_21_40.transform.GetChild(i).transform.FindChild("Z").gameObject;
-			UISprite a_21_40 = child_21_40.GetComponent<UISprite>();
-			
-			a_21_40.enabled = true;
+			Lvls_21_40.transform.GetChild(i).transform.FindChild("Z").GetComponent<UISprite>().enabled = true;
 			Lvls_21_40.transform.GetChild(i).GetComponent<UIButton>().isEnabled = false;
 		}
 	}
@@ -37,9 +32,7 @@ public class LevelMenu_PlayModeActivate : MonoBehaviour
 		// saved value of 0 unlocks nothing.
 		for (int i=1; i<=lastCompletedLevel; i++)
 		{
-			GameObject child_1_20 	= Lvls_1_20.transform.GetChild(i-1).transform.FindChild("Z").gameObject;
-			UISprite a_1_20 		= child_1_20.GetComponent<UISprite>();
-			a_1_20.enabled			= false;
+			Lvls_1_20.transform.GetChild(i-1).transform.FindChild("Z").GetComponent<UISprite>().enabled = false;
 			Lvls_1_20.transform.GetChild(i-1).GetComponent<UIButton>().isEnabled = true;
 			if (i >= 20)
 				break;
@@ -49,10 +42,7 @@ public class LevelMenu_PlayModeActivate : MonoBehaviour
 		// 45 would ask for child 24 and fail with only 20 children.
 		for (int i=21; i<=lastCompletedLevel; i++)
 		{
-			GameObject child_21_40 = Lvls_21_40.transform.GetChild(i-21).transform.FindChild("Z").gameObject;
-			UISprite a_21_40 = child_21_40.GetComponent<UISprite>();
-			
-			a_21_40.enabled = false;
+			Lvls_21_40.transform.GetChild(i-21).transform.FindChild("Z").GetComponent<UISprite>().enabled = false;
 			Lvls_21_40.transform.GetChild(i-21).GetComponent<UIButton>().isEnabled = true;
 		}
 	}
