@@ -68,7 +68,7 @@ public partial class Board : MonoBehaviour
 		PlayerCanMove = true;
 		GUIMANAGER.SetStanceCameraTwo(true);
 		GUIMANAGER.SetDepthDistance(true);
-		GUIMANAGER.HideGamePlayLabels(true);
+		GUIMANAGER.ShowGamePlayLabels(true);
 		GUIMANAGER.EnableCombosInfo(isPokerGame);
 		GUIMANAGER.SetStanceTimeBar(isBlitzGame);
 		CleanExistingPieces(true);

@@ -47,7 +47,7 @@ public class GUIManagerClass : MonoBehaviour
 	public void EnableCombosInfo(bool on) { NGUITools.SetActive(CombosInfo, on); }
 	public void SetStanceCameraTwo(bool on) { NGUITools.SetActive(CameraTwo, on); }
 	public void SetDepthDistance(bool on) { NGUITools.SetActive(DepthDistance, on); }
-	public void HideGamePlayLabels(bool on) { NGUITools.SetActive(GamePlayLabels, on); }
+	public void ShowGamePlayLabels(bool on) { NGUITools.SetActive(GamePlayLabels, on); }
 	public void SetStanceTimeBar(bool on) { NGUITools.SetActive(TimeBar, on); }
 
 	public GameObject GetJokerGameObj() { return Joker; }

@@ -272,7 +272,7 @@ public class GameManager : MonoBehaviour
 	    Board.Instance.CleanExistingPieces(true);
         GUIMANAGER.SetStanceCameraTwo(false);
         GUIMANAGER.SetDepthDistance (false);
-        GUIMANAGER.HideGamePlayLabels (false);
+        GUIMANAGER.ShowGamePlayLabels (false);
 	    ResetParameters(false);
         if(Board.Instance.isQuestGame || Board.Instance.isClassicGame)
 	    {
