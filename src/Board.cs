@@ -385,7 +385,7 @@ public partial class Board : MonoBehaviour
 			int i = 0;
 			for (int y = 0; y < rows; y++)
 				if (gridDescriptor[x, y] == 0)
-					types[x, y] = i < left.Count ? left[i++] : Random.Range(1, 8);
+					types[x, y] = i < left.Count ? left[i++] : Random.Range(1, typeNames.Length);
 		}
 	}
 
@@ -404,7 +404,7 @@ public partial class Board : MonoBehaviour
 						continue;
 					int t;
 					do
-						t = Random.Range(1, 8);
+						t = Random.Range(1, typeNames.Length);
 					while ((x >= 2 && types[x - 1, y] == t && types[x - 2, y] == t) || (y >= 2 && types[x, y - 1] == t && types[x, y - 2] == t));
 					types[x, y] = t;
 				}
